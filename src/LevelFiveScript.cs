@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Level 5 setup: turns on the second truck, taxi and bus and hides the simple traffic group.
+/// </summary>
+public class LevelFiveScript : MonoBehaviour {
+
+	public GameObject PoliceCar;
+	public GameObject Bus;
+	public GameObject Truck;
+	public GameObject retroCar;
+	public GameObject oldCar;
+	public GameObject taxi;	
+	
+	public GameObject Truck2;
+	public GameObject taxi2;
+	public GameObject Bus2;
+
+	public GameObject SimpleTraffic;
+
+	void Start () {
+	
+		Truck2.SetActive(true);
+		taxi2.SetActive(true);
+		Bus2.SetActive(true);
+		
+		SimpleTraffic.SetActive(false);
+		
+	}
+
+	void Update () {
+	
+	}
+}
