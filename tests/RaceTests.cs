@@ -105,6 +105,7 @@ public class RaceTests : SceneTest {
 		}
 		Assert.Equal ("3 2 1 G0! ", shown);
 		Assert.Equal ("countdown countdown countdown start ", played);
+		Assert.True (sound.isPlaying);
 		Assert.Equal (string.Empty, RaceUI.instance.countdown.text);
 		Assert.All (Object.FindObjectsOfType (typeof(Car_Controller)) as Car_Controller[], car => Assert.True (car.controllable));
 		Assert.Equal (4, Object.FindObjectsOfType (typeof(Car_Controller)).Length);
