@@ -4,8 +4,6 @@ using Xunit;
 
 public class RaceTests : SceneTest {
 
-	static GameObject[] Opponents => GameObject.FindGameObjectsWithTag ("Opponent");
-
 	static Vector3 Spawnpoint(int rank){
 		return RaceManager.instance.spawnpointContainer.GetChild (rank - 1).position;
 	}

@@ -48,4 +48,6 @@ public abstract class SceneTest {
 	}
 
 	protected static GameObject Player => GameObject.FindGameObjectWithTag ("Player");
+
+	protected static GameObject[] Opponents => GameObject.FindGameObjectsWithTag ("Opponent");
 }

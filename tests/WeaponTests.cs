@@ -5,8 +5,6 @@ using Xunit;
 
 public class WeaponTests : SceneTest {
 
-	static GameObject[] Opponents => GameObject.FindGameObjectsWithTag ("Opponent");
-
 	static GameObject[] All(string name){
 		return Object.FindObjectsOfType (typeof(Transform)).Where (t => t.name == name).Select (t => ((Transform)t).gameObject).ToArray ();
 	}
