@@ -16,7 +16,7 @@ namespace UnityEngine
         static List<(Object obj, double at)> doomed = new List<(Object, double)>();
         internal static int frameCount;
 
-        internal static IEnumerable<GameObject> Live() => objects.Where(g => g.activeInHierarchy).ToList();
+        internal static IEnumerable<GameObject> Live() => objects.Where(g => g.activeInHierarchy);
 
         /// <summary>Runs one frame of the given length: Start, Update, coroutines, LateUpdate, then due destroys.</summary>
         public static void Frame(float seconds)
