@@ -243,12 +243,14 @@ public class RaceManager : MonoBehaviour {
 					pointer.GetComponent<RacerPointer> ().target = racers[i].transform;
 				}
 			} else {
-				int random = Random.Range(0,opponentNamesList.Count);
-				if(random > opponentNamesList.Count){
-					random = opponentNamesList.Count - 1;
+				if (opponentNamesList.Count > 0) {
+					int random = Random.Range(0,opponentNamesList.Count);
+					if(random > opponentNamesList.Count){
+						random = opponentNamesList.Count - 1;
+					}
+					racers[i].gameObject.name = opponentNamesList[random].ToString();
+					opponentNamesList.RemoveAt(random);
 				}
-				racers[i].gameObject.name = opponentNamesList[random].ToString();
-				opponentNamesList.RemoveAt(random);
 				if (showRacerNames && racerName) {
 					GameObject name = Instantiate (racerName) as GameObject;
 					name.GetComponent<RacerName> ().target = racers[i].transform;
@@ -417,7 +419,7 @@ public class RaceManager : MonoBehaviour {
 			RaceUI.instance.RateUsDialogue.SetActive(true);
 		}
 		if (rank == 1) {
-			RaceUI.instance.RaceCompletion.text = "YOU WIN! $" + raceRewards [rank - 1].currency;
+			RaceUI.instance.RaceCompletion.text = "YOU WIN!" + (raceRewards.Count >= rank ? " $" + raceRewards [rank - 1].currency : "");
 			RaceUI.instance.RaceCompletion.color = Color.green;
 		} else {
 			RaceUI.instance.RaceCompletion.text = "YOU LOSE!";

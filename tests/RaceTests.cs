@@ -66,9 +66,13 @@ public class RaceTests : SceneTest {
 		RaceManager race = Race ();
 		race.playerStartRank = 1;
 		race._aiSpawnType = RaceManager.AISpawnType.Order;
+		race.opponentNamesList.Add ("Zed");
 		Frames (1);
 		Assert.Equal (new[] { "Car Agera Opponent", "Car Gt90 Opponent", "Car gt500 Opponent" }, Opponents.Select (o => o.GetComponent<CarName> ().NameOfCar));
 		Assert.Equal (new[] { 2, 3, 4 }.Select (Spawnpoint), Opponents.Select (o => o.transform.position));
+		// With fewer names than opponents, the others keep their car's name and still get labels.
+		Assert.Single (Opponents, o => o.name == "Zed");
+		Assert.Equal (3, Object.FindObjectsOfType (typeof(RacerName)).Length);
 	}
 
 	[Fact]
@@ -152,6 +156,10 @@ public class RaceTests : SceneTest {
 		Assert.Equal (1500, PlayerPrefs.GetInt ("Currency"));
 		Assert.Equal ("YOU LOSE!", RaceUI.instance.RaceCompletion.text);
 		Assert.Equal (Color.red, RaceUI.instance.RaceCompletion.color);
+		race.raceRewards.Clear ();
+		race.EndRace (1);
+		Assert.Equal ("YOU WIN!", RaceUI.instance.RaceCompletion.text);
+		Assert.Equal (Color.green, RaceUI.instance.RaceCompletion.color);
 	}
 
 	[Fact]
