@@ -47,7 +47,7 @@ public class TrafficFireScript : MonoBehaviour {
 			
 			Rigidbody rb = clone.GetComponent<Rigidbody> ();
 			rb.velocity = shootingPoint.TransformDirection (new Vector3 (0, 0, speed));
-			nextFireTime += delay;
+			nextFireTime = Time.time + delay;
 			
 		}
 	}

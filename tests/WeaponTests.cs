@@ -153,7 +153,7 @@ public class WeaponTests : SceneTest {
 		Seconds (19.9f);
 		Assert.Empty (All ("EnemyRocket(Clone)"));
 		Seconds (0.5f);
-		Assert.NotEmpty (All ("EnemyRocket(Clone)"));
+		Assert.Single (All ("EnemyRocket(Clone)"));
 		Assert.All (All ("EnemyRocket(Clone)"), s => Assert.True (s.GetComponent<Rigidbody> ().velocity.magnitude > 99));
 	}
 
