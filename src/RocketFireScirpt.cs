@@ -44,7 +44,7 @@ public class RocketFireScirpt : MonoBehaviour {
 			}
 		}
 
-		if(opponents.Length > 0)
+		if(opponents.Length > 0 && player)
 		{
 			for(int i=0; i < opponents.Length; i++){
 				// Distances are refreshed every frame so Fire can choose a target without
@@ -91,7 +91,7 @@ public class RocketFireScirpt : MonoBehaviour {
 				Rigidbody rb = clon.GetComponent<Rigidbody>();
 				rb.velocity = rocketShootingPoint.TransformDirection(new Vector3(0, 0,speed));
 
-				rocketShootingPoint.rotation = new Quaternion(0,0,0,0);
+				rocketShootingPoint.localRotation = Quaternion.identity;
 			}
 			else{
 

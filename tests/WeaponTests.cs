@@ -105,6 +105,7 @@ public class WeaponTests : SceneTest {
 		StartedRace ();
 		RocketFireScirpt launcher = Find ("Weapons").GetComponent<RocketFireScirpt> ();
 		RocketCountScript rockets = Player.GetComponent<RocketCountScript> ();
+		Player.transform.rotation = Quaternion.LookRotation (new Vector3 (1, 0, 0));
 		launcher.Fire ();
 		Rigidbody aimed = All ("Rocket(Clone)").Single ().GetComponent<Rigidbody> ();
 		Vector3 toTarget = (Opponents[0].transform.position - Player.transform.Find ("RocketShootingPoint").position).normalized;
@@ -113,12 +114,20 @@ public class WeaponTests : SceneTest {
 		launcher.shootingRange = 5;
 		Frames (1);
 		launcher.Fire ();
-		Assert.Equal (Player.transform.forward * 100, All ("Rocket(Clone)").Last ().GetComponent<Rigidbody> ().velocity);
+		Assert.True (Vector3.Distance (Player.transform.forward * 100, All ("Rocket(Clone)").Last ().GetComponent<Rigidbody> ().velocity) < 0.01f);
 		Assert.Equal (4, rockets.rocketCount);
 		rockets.rocketCount = 0;
 		launcher.Fire ();
 		Assert.Equal (2, All ("Rocket(Clone)").Length);
 		Assert.Equal (0, rockets.rocketCount);
+	}
+
+	[Fact]
+	public void LauncherWaitsWithoutErrorForThePlayerCar(){
+		new GameObject ("Car").tag = "Opponent";
+		new GameObject ("Weapons").AddComponent<RocketFireScirpt> ().opponents = new GameObject[0];
+		Frames (1);
+		Assert.DoesNotContain ("ERROR", console.ToString ());
 	}
 
 	[Fact]

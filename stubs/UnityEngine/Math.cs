@@ -63,7 +63,7 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
-        // A zero quaternion, as a script may assign, is taken as no rotation.
+        // A zero quaternion is taken as no rotation.
         internal Quaternion Normalized()
         {
             float m = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
