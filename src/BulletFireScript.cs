@@ -52,7 +52,7 @@ public class BulletFireScript : MonoBehaviour {
 			((MeshRenderer)flash.GetComponent<MeshRenderer> ()).enabled = true;
 		}
 
-		else
+		else if (flash)
 		{
 		
 			((MeshRenderer)flash.GetComponent<MeshRenderer> ()).enabled = false;

@@ -63,35 +63,35 @@ public class NailsHandler : MonoBehaviour {
 				// spawns none.
 				if (nameObj.NameOfCar.CompareTo("Car Agera Opponent") == 0)
 				{
-					CarAgeraMesh = Instantiate (CarAgeraMesh,
+					GameObject debris = Instantiate (CarAgeraMesh,
 					                            tr.position,
 					                            tr.rotation) as GameObject;
 					
-					CarAgeraMesh.GetComponent<Rigidbody> ().AddForce (CarAgeraMesh.transform.up * 300000);
+					debris.GetComponent<Rigidbody> ().AddForce (debris.transform.up * 300000);
 				}
 				else if (nameObj.NameOfCar.CompareTo("Car Gt90 Opponent") == 0)
 				{
-					CarGt90Mesh = Instantiate (CarGt90Mesh,
+					GameObject debris = Instantiate (CarGt90Mesh,
 					                            tr.position,
 					                            tr.rotation) as GameObject;
 					
-					CarGt90Mesh.GetComponent<Rigidbody> ().AddForce (CarGt90Mesh.transform.up * 300000);
+					debris.GetComponent<Rigidbody> ().AddForce (debris.transform.up * 300000);
 				}
 				else if (nameObj.NameOfCar.CompareTo("Car gt500 Opponent") == 0)
 				{
-					CarGt500Mesh = Instantiate (CarGt500Mesh,
+					GameObject debris = Instantiate (CarGt500Mesh,
 					                            tr.position,
 					                            tr.rotation) as GameObject;
 					
-					CarGt500Mesh.GetComponent<Rigidbody> ().AddForce (CarGt500Mesh.transform.up * 300000);
+					debris.GetComponent<Rigidbody> ().AddForce (debris.transform.up * 300000);
 				}
 				else if (nameObj.NameOfCar.CompareTo("Car Supra Opponent") == 0)
 				{
-					CarSupraMesh = Instantiate (CarSupraMesh,
+					GameObject debris = Instantiate (CarSupraMesh,
 					                            tr.position,
 					                            tr.rotation) as GameObject;
 					
-					CarSupraMesh.GetComponent<Rigidbody> ().AddForce (CarSupraMesh.transform.up * 300000);
+					debris.GetComponent<Rigidbody> ().AddForce (debris.transform.up * 300000);
 				}
 				
 				
