@@ -14,32 +14,28 @@ public class AnimateCamera1 : MonoBehaviour {
 	public GameObject toFollow;
 	public GameObject CanvasCamera;
 
-	private float numberZ = 1;
-	private float numberY = 1;
-	private float numberZ3 = 1;
-	private float numberY3 = 1;
-	private float numberZ2 = 1;
-	private float numberY2 = 1;
-	private float numberZ1 = 1;
-	private float numberY1 = 1;
-	private float valueZ3 = 1;
-	private float valueY3 = 1;
-	private float valueZ2 = 1;
-	private float valueY2 = 1;
-	private float valueZ1 = 1;
-	private float valueY1 = 1;
-	private float valueZ = 1;
-	private float valueY = 1;
-	private bool flag = true;
+	private float glideStartZ3 = 1;
+	private float riseStartY3 = 1;
+	private float glideStartZ1 = 1;
+	private float riseStartY1 = 1;
+	private float glideStartZ2 = 1;
+	private float riseStartY2 = 1;
+	private float glideDistance3 = 1;
+	private float riseHeight3 = 1;
+	private float glideDistance1 = 1;
+	private float riseHeight1 = 1;
+	private float glideDistance2 = 1;
+	private float riseHeight2 = 1;
+	private bool handoverPending = true;
 	// Use this for initialization
 	void Start () 
 	{
 		// Only the track 1 limits are measured from these start values.
 		wantedPosition = transform.localPosition;
-		numberZ2 = wantedPosition.z;
+		glideStartZ1 = wantedPosition.z;
 
 		toFollowPosition = toFollow.transform.localPosition;
-		numberY2 = toFollowPosition.y;
+		riseStartY1 = toFollowPosition.y;
 
 		// Only cam2 renders during the intro. The player camera, its PlayerCamera script and the
 		// overlay stay off until handover.
@@ -57,16 +53,16 @@ public class AnimateCamera1 : MonoBehaviour {
 		// 1–3, including an unset key (0), leaves cam2 on with no handover.
 		if (PlayerPrefs.GetInt ("TrackIndex") == 1) 
 		{
-			valueZ2 = 70;
-			valueY2 = 9;
+			glideDistance1 = 70;
+			riseHeight1 = 9;
 			// Stops at the first value at or past the limit, so it can overshoot by less than one
 			// step.
-			if(wantedPosition.z < numberZ2 + valueZ2)
+			if(wantedPosition.z < glideStartZ1 + glideDistance1)
 			{
 				wantedPosition.z += 0.9f;
 				transform.localPosition = wantedPosition;
 			}
-			else if(toFollowPosition.y < numberY2 + valueY2)
+			else if(toFollowPosition.y < riseStartY1 + riseHeight1)
 			{
 				toFollowPosition.y = toFollowPosition.y + 0.09f;
 				toFollow.transform.localPosition = toFollowPosition;
@@ -75,27 +71,27 @@ public class AnimateCamera1 : MonoBehaviour {
 				cam2.gameObject.GetComponent<Camera> ().enabled = false;
 				cam3.gameObject.GetComponent<Camera> ().enabled = true;
 			}
-			else if(cam1 != null && cam2 != null && cam3 != null && flag)
+			else if(cam1 != null && cam2 != null && cam3 != null && handoverPending)
 			{
 				cam1.gameObject.GetComponent<Camera> ().enabled = true;
 				cam1.gameObject.GetComponent<PlayerCamera> ().enabled = true;
 				CanvasCamera.SetActive (true);
 				cam2.gameObject.GetComponent<Camera> ().enabled = false;
 				cam3.gameObject.GetComponent<Camera> ().enabled = false;
-				flag = false;
+				handoverPending = false;
 			}
 
 		}
 		else if (PlayerPrefs.GetInt ("TrackIndex") == 2) 
 		{
-			valueY1 = 10;
-			valueZ1 = 80;
-			if(wantedPosition.z < numberZ1 + valueZ1)
+			riseHeight2 = 10;
+			glideDistance2 = 80;
+			if(wantedPosition.z < glideStartZ2 + glideDistance2)
 			{
 				wantedPosition.z += 1f;
 				transform.localPosition = wantedPosition;
 			}
-			else if(toFollowPosition.y < numberY1 + valueY1)
+			else if(toFollowPosition.y < riseStartY2 + riseHeight2)
 			{
 				toFollowPosition.y = toFollowPosition.y + 0.1f;
 				toFollow.transform.localPosition = toFollowPosition;
@@ -104,26 +100,26 @@ public class AnimateCamera1 : MonoBehaviour {
 				cam2.gameObject.GetComponent<Camera> ().enabled = false;
 				cam3.gameObject.GetComponent<Camera> ().enabled = true;
 			}
-			else if(cam1 != null && cam2 != null && cam3 != null && flag)
+			else if(cam1 != null && cam2 != null && cam3 != null && handoverPending)
 			{
 				cam1.gameObject.GetComponent<Camera> ().enabled = true;
 				cam1.gameObject.GetComponent<PlayerCamera> ().enabled = true;
 				CanvasCamera.SetActive (true);
 				cam2.gameObject.GetComponent<Camera> ().enabled = false;
 				cam3.gameObject.GetComponent<Camera> ().enabled = false;
-				flag = false;
+				handoverPending = false;
 			}
 		}
 		else if (PlayerPrefs.GetInt ("TrackIndex") == 3) 
 		{
-			valueY3 = 10;
-			valueZ3 = 70;
-			if(wantedPosition.z < numberZ3 + valueZ3)
+			riseHeight3 = 10;
+			glideDistance3 = 70;
+			if(wantedPosition.z < glideStartZ3 + glideDistance3)
 			{
 				wantedPosition.z += 1f;
 				transform.localPosition = wantedPosition;
 			}
-			else if(toFollowPosition.y < numberY3 + valueY3)
+			else if(toFollowPosition.y < riseStartY3 + riseHeight3)
 			{
 				toFollowPosition.y = toFollowPosition.y + 0.1f;
 				toFollow.transform.localPosition = toFollowPosition;
@@ -132,14 +128,14 @@ public class AnimateCamera1 : MonoBehaviour {
 				cam2.gameObject.GetComponent<Camera> ().enabled = false;
 				cam3.gameObject.GetComponent<Camera> ().enabled = true;
 			}
-			else if(cam1 != null && cam2 != null && cam3 != null && flag)
+			else if(cam1 != null && cam2 != null && cam3 != null && handoverPending)
 			{
 				cam1.gameObject.GetComponent<Camera> ().enabled = true;
 				cam1.gameObject.GetComponent<PlayerCamera> ().enabled = true;
 				CanvasCamera.SetActive (true);
 				cam2.gameObject.GetComponent<Camera> ().enabled = false;
 				cam3.gameObject.GetComponent<Camera> ().enabled = false;
-				flag = false;
+				handoverPending = false;
 			}
 		}
 	}
