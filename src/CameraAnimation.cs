@@ -3,7 +3,7 @@ using UnityEngine;
 public class CameraAnimation : MonoBehaviour {
 	public Camera playerCamera;
 	private float time;
-	private bool flag;
+	private bool switched;
 	public float switchCameraTime = 5;
 	// Use this for initialization
 	void Start () 
@@ -17,12 +17,12 @@ public class CameraAnimation : MonoBehaviour {
 	void LateUpdate () 
 	{
 		// Once switchCameraTime seconds have passed since Start, this object's camera hands
-		// rendering to playerCamera. flag allows only one switch.
-		if (Time.time > time + switchCameraTime && !flag) 
+		// rendering to playerCamera, once.
+		if (Time.time > time + switchCameraTime && !switched) 
 		{
 			gameObject.GetComponent<Camera> ().enabled = false;
 			playerCamera.gameObject.GetComponent<Camera> ().enabled = true;
-			flag = true;
+			switched = true;
 			print ("in the camera");
 		}
 	}

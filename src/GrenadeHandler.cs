@@ -11,7 +11,7 @@ public class GrenadeHandler : MonoBehaviour {
 	public GameObject CarGt500Mesh;
 	public GameObject CarSupraMesh;
 	public GameObject Player;
-	private bool flag = false;
+	private bool playerFound = false;
 
 
 	void Start () {
@@ -19,11 +19,11 @@ public class GrenadeHandler : MonoBehaviour {
 	}
 
 	void Update () {
-		// flag stops the search once the player car has been found.
-		if(GameObject.FindGameObjectWithTag("Player") && !flag){
+		// The search stops once the player car has been found.
+		if(GameObject.FindGameObjectWithTag("Player") && !playerFound){
 			
 			Player = GameObject.FindGameObjectWithTag("Player");
-			flag = true;
+			playerFound = true;
 			
 		}
 	}

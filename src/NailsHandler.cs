@@ -11,7 +11,7 @@ public class NailsHandler : MonoBehaviour {
 	public GameObject CarGt500Mesh;
 	public GameObject CarSupraMesh;
 	public GameObject Player;
-	private bool flag = false;
+	private bool playerFound = false;
 
 
 	void Start () {
@@ -19,10 +19,10 @@ public class NailsHandler : MonoBehaviour {
 	}
 
 	void Update () {
-		if(GameObject.FindGameObjectWithTag("Player") && !flag){
+		if(GameObject.FindGameObjectWithTag("Player") && !playerFound){
 			
 			Player = GameObject.FindGameObjectWithTag("Player");
-			flag = true;
+			playerFound = true;
 			
 		}
 	}

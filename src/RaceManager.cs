@@ -63,7 +63,7 @@ public class RaceManager : MonoBehaviour {
 	public bool loadRacePreferences;
 	public bool allowDuplicateRacers;
 	bool startCountdown;
-	bool flag = true;
+	bool countWinsForRating = true;
 	public bool forceWrongwayRespawn;
 	public bool raceStarted;
 	public bool raceCompleted;
@@ -347,11 +347,11 @@ public class RaceManager : MonoBehaviour {
 			
 			
 			if (PlayerPrefs.GetString ("AppRated", "no") == "yes") {
-				flag = false;
+				countWinsForRating = false;
 			}
 			// First-place wins are counted toward the rating prompt until AppRated is "yes". Once
-			// flag is false it stays false for this manager.
-			if (rank == 1 && flag) {
+			// countWinsForRating is false it stays false for this manager.
+			if (rank == 1 && countWinsForRating) {
 				PlayerPrefs.SetInt ("rate", PlayerPrefs.GetInt ("rate") + 1);
 			}
 		} else if (PlayerPrefs.GetInt ("TrackIndex") == 2) {
@@ -366,9 +366,9 @@ public class RaceManager : MonoBehaviour {
 			}
 			
 			if (PlayerPrefs.GetString ("AppRated", "no") == "yes") {
-				flag = false;
+				countWinsForRating = false;
 			}
-			if (rank == 1 && flag) {
+			if (rank == 1 && countWinsForRating) {
 				PlayerPrefs.SetInt ("rate", PlayerPrefs.GetInt ("rate") + 1);
 			}
 		} else if (PlayerPrefs.GetInt ("TrackIndex") == 3) {
@@ -383,9 +383,9 @@ public class RaceManager : MonoBehaviour {
 			}
 			
 			if (PlayerPrefs.GetString ("AppRated", "no") == "yes") {
-				flag = false;
+				countWinsForRating = false;
 			}
-			if (rank == 1 && flag) {
+			if (rank == 1 && countWinsForRating) {
 				PlayerPrefs.SetInt ("rate", PlayerPrefs.GetInt ("rate") + 1);
 			}
 		}

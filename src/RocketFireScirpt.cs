@@ -18,11 +18,11 @@ public class RocketFireScirpt : MonoBehaviour {
 	private Transform tempShootingPoint;
 	private RocketCountScript rcs;
 	private int index;
-	private bool flag;
+	private bool targetFound;
 
 	void Start()
 	{
-		flag = false;
+		targetFound = false;
 	}
 
 	void Update(){
@@ -61,12 +61,12 @@ public class RocketFireScirpt : MonoBehaviour {
 		if(rcs.rocketCount > 0) 
 		{
 			// The first opponent in array order that is within range wins, not the nearest.
-			for(int i=0; i < opponents.Length && !flag; i++){
+			for(int i=0; i < opponents.Length && !targetFound; i++){
 
 				if(distance[i] < shootingRange)
 				{
 					index = i;
-					flag = true;
+					targetFound = true;
 				}
 
 			}
@@ -78,10 +78,10 @@ public class RocketFireScirpt : MonoBehaviour {
 			// A rocket is spent whether or not a target was found.
 			rcs.rocketCount--;
 
-			if(flag)
+			if(targetFound)
 			{
 				// Cleared so the next Fire searches again.
-				flag = false;
+				targetFound = false;
 				rocketShootingPoint.transform.LookAt(opponents[index].transform);
 
 				GameObject clon = Instantiate(rocket,
