@@ -15,7 +15,6 @@ public class RocketFireScirpt : MonoBehaviour {
 	public float shootingRange = 50;
 	private Transform rocketShootingPoint;
 	private float[] distance;
-	private Transform tempShootingPoint;
 	private RocketCountScript rcs;
 	private int index;
 	private bool targetFound;
