@@ -146,10 +146,10 @@ public class RaceManager : MonoBehaviour {
 			}
 		}
 		
-		// SetValue caps racers to the spawnpoint count and turns a zero into 1. For example, 6
+		// CapValue caps racers to the spawnpoint count and turns a zero into 1. For example, 6
 		// racers with 4 spawnpoints gives 4. The start rank is then capped to the racer count.
-		totalRacers = SetValue(totalRacers,spawnpoints.Count);
-		playerStartRank = SetValue(playerStartRank,totalRacers);
+		totalRacers = CapValue(totalRacers,spawnpoints.Count);
+		playerStartRank = CapValue(playerStartRank,totalRacers);
 
 		// Determine if player should spawn random or in set position
 		if(_playerSpawnPosition == PlayerSpawnPosition.Randomized){
@@ -180,23 +180,23 @@ public class RaceManager : MonoBehaviour {
 					
 					// Spawn a random car from the list of opponent cars
 					else{
-						int integer = Random.Range(0,opponentCars.Count);
-						if(integer > opponentCars.Count){
-							integer = opponentCars.Count - 1;
+						int index = Random.Range(0,opponentCars.Count);
+						if(index > opponentCars.Count){
+							index = opponentCars.Count - 1;
 						}
-						Instantiate(opponentCars[integer],spawnpoints[i].position,spawnpoints[i].rotation);
+						Instantiate(opponentCars[index],spawnpoints[i].position,spawnpoints[i].rotation);
 						// The picked prefab is removed, so each car appears once in this race.
-						opponentCars.RemoveAt(integer);
+						opponentCars.RemoveAt(index);
 					}
 				}
 				// Else, spawn opponents in order from top car in list.
 				else if(_aiSpawnType == AISpawnType.Order){
-					int integer = 0;
-					if(integer > opponentCars.Count){
-						integer = opponentCars.Count - 1;
+					int index = 0;
+					if(index > opponentCars.Count){
+						index = opponentCars.Count - 1;
 					}
-					Instantiate(opponentCars[integer],spawnpoints[i].position,spawnpoints[i].rotation);
-					opponentCars.RemoveAt(integer);
+					Instantiate(opponentCars[index],spawnpoints[i].position,spawnpoints[i].rotation);
+					opponentCars.RemoveAt(index);
 				}
 			}
 
@@ -641,7 +641,7 @@ public class RaceManager : MonoBehaviour {
 	/// Returns otherVal when val exceeds it, and 1 when val is 0. Otherwise val is returned
 	/// unchanged, negatives included.
 	/// </summary>
-	int SetValue(int val, int otherVal){
+	int CapValue(int val, int otherVal){
 		int value = val;
 		if (val > otherVal) {
 			value = otherVal;
