@@ -49,13 +49,13 @@ public class BulletFireScript : MonoBehaviour {
 			// second.
 			rb.velocity = bulletShootingPoint.TransformDirection(new Vector3(0, 0,speed));
 
-			((MeshRenderer)flash.GetComponent<MeshRenderer> ()).enabled = true;
+			flash.GetComponent<MeshRenderer> ().enabled = true;
 		}
 
 		else if (flash)
 		{
 		
-			((MeshRenderer)flash.GetComponent<MeshRenderer> ()).enabled = false;
+			flash.GetComponent<MeshRenderer> ().enabled = false;
 		}
 	}
 

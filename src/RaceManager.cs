@@ -248,7 +248,7 @@ public class RaceManager : MonoBehaviour {
 					if(random > opponentNamesList.Count){
 						random = opponentNamesList.Count - 1;
 					}
-					racers[i].gameObject.name = opponentNamesList[random].ToString();
+					racers[i].gameObject.name = opponentNamesList[random];
 					opponentNamesList.RemoveAt(random);
 				}
 				if (showRacerNames && racerName) {
@@ -339,8 +339,7 @@ public class RaceManager : MonoBehaviour {
 			// level 2 leaves 3.
 			if (level == PlayerPrefs.GetInt ("ulg", 1)) {
 				if (rank == 1) {
-					int ulg = level + 1;
-					PlayerPrefs.SetInt ("ulg", ulg);
+					PlayerPrefs.SetInt ("ulg", level + 1);
 				}
 				
 			}
@@ -359,8 +358,7 @@ public class RaceManager : MonoBehaviour {
 			level = PlayerPrefs.GetInt ("LevelIndex2");
 			if (level == PlayerPrefs.GetInt ("ulg2", 1)) {
 				if (rank == 1) {
-					int ulg = level + 1;
-					PlayerPrefs.SetInt ("ulg2", ulg);
+					PlayerPrefs.SetInt ("ulg2", level + 1);
 				}
 				
 			}
@@ -376,8 +374,7 @@ public class RaceManager : MonoBehaviour {
 			level = PlayerPrefs.GetInt ("LevelIndex3");
 			if (level == PlayerPrefs.GetInt ("ulg3", 1)) {
 				if (rank == 1) {
-					int ulg = level + 1;
-					PlayerPrefs.SetInt ("ulg3", ulg);
+					PlayerPrefs.SetInt ("ulg3", level + 1);
 				}
 				
 			}
@@ -545,7 +542,7 @@ public class RaceManager : MonoBehaviour {
 		return string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds,frames);
 	}
 	public void LoadRacerNames(){
-		if (!(TextAsset)Resources.Load ("RacerNames", typeof(TextAsset))) {
+		if (!Resources.Load ("RacerNames", typeof(TextAsset))) {
 			Debug.Log("Names not found! Please add a .txt file named 'RacerNames' with a list of names to /Resources folder.");
 			return;
 		} else {
