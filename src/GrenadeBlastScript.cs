@@ -30,14 +30,14 @@ public class GrenadeBlastScript : MonoBehaviour {
 		yield return new WaitForSeconds(time);
 
 		
-		GameObject cloneRocket = Instantiate(Explosion,
+		GameObject blast = Instantiate(Explosion,
 			GrenadeBlastPoint.transform.position,
 			GrenadeBlastPoint.transform.rotation) as GameObject;
 
 		audiosource.clip = carBlastSound;
 		audiosource.Play();
 		
-		Destroy(cloneRocket, 1);
+		Destroy(blast, 1);
 	}
 
 	public void OnClickGrenadeBlast(){
